@@ -1,0 +1,79 @@
+using UnityEngine;
+
+public class SplineWalker : MonoBehaviour
+{
+    public PathMakerScript PathMaker;
+    [SerializeField] private Character character = default;
+    public float baseSpeed;
+    public float currentSpeed;
+    public float targetSpeed;
+    private float speedAcceleration;
+    public float progress;
+    public float targetCamDistance;
+    [SerializeField] Transform targetCam = default;
+
+    public bool lookForward = true;
+
+    private void Start()
+    {
+        baseSpeed = ConfigScript.MenuSpeed;
+        speedAcceleration = ConfigScript.SpeedAcceleration;
+
+        character.InitTrail();
+    }
+
+    private void Update()
+    {
+        // Speed grows with time played and stops growing at 100. For example, base 5 and
+        // acceleration 0.05 at 40 s give 7, then scaled by the curve's speed.
+        float t1 = Mathf.Min(GameManager.timePlayed, 100) * speedAcceleration;
+        targetSpeed = (baseSpeed + t1) * PathMaker.GetCurrentCurve().speed;
+
+        if (currentSpeed < targetSpeed)
+        {
+            // Slowing down (rate 8) settles faster than speeding up (rate 5).
+            currentSpeed = Mathf.Lerp(currentSpeed, targetSpeed, 5 * Time.deltaTime);
+        }
+        else
+        {
+            currentSpeed = Mathf.Lerp(currentSpeed, targetSpeed, 8 * Time.deltaTime);
+        }
+
+        float magnitude = PathMaker.GetCurrentCurve().GetVelocity(progress).magnitude;
+        // Dividing by the curve's derivative length turns world speed into curve parameter per
+        // second, so speed stays even along uneven curves.
+        float velc = currentSpeed / magnitude;
+
+        float dt = Time.deltaTime;
+
+        float percent = 0;
+        if (progress + velc * dt > 1f)
+        {
+            // Leftover frame time carries into the next curve. A short curve may be passed in a
+            // single frame.
+            while (progress + velc *dt >1f)
+            {
+                // Time needed to reach the end of the current curve.
+                percent = (1 - progress) / velc;
+                PathMaker.Next();
+                velc = currentSpeed / PathMaker.GetCurrentCurve().GetVelocity(0f).magnitude;
+                progress = (dt - percent) * velc;
+
+                dt -= percent;
+            }
+        }
+        else
+        {
+            progress += velc * dt;
+        }
+
+        transform.localPosition = PathMaker.GetCurrentCurve().GetPoint(progress);
+
+        if (lookForward)
+        {
+            float angle = Vector2.SignedAngle(Vector2.up, PathMaker.GetCurrentCurve().GetVelocity(progress));
+            transform.rotation = Quaternion.Euler(0, 0, angle);
+        }
+    }
+
+}
