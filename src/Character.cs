@@ -68,7 +68,7 @@ public class Character : MonoBehaviour
 
         }
     }
-    public static bool berzerkEnded;
+    public static bool berzerkEnded = true;
     public int countCoins = 0;
 
     private float target;

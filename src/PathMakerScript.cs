@@ -67,7 +67,8 @@ public class PathMakerScript : MonoBehaviour
 		SWITCHER3,
 		SWITCHER4,
 		LOOP,
-		LOOP2
+		LOOP2,
+		BERZERK
 	}
 	
 	private PatternType pattern = PatternType.NONE;
@@ -250,6 +251,10 @@ public class PathMakerScript : MonoBehaviour
 
 			case PatternType.LOOP2:
 				LoopPattern();
+				break;
+
+			case PatternType.BERZERK:
+				BerzerkPattern();
 				break;
 		}
 

@@ -15,8 +15,8 @@ public class SpikeScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Before berzerk ends the spike only plays particles and hides its sprite. After that it kills
-    /// the player, and isDead keeps Die from running twice.
+    /// During berzerk and for half a second after it the spike only plays particles and hides its
+    /// sprite. Otherwise it kills the player, and isDead keeps Die from running twice.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
