@@ -83,6 +83,7 @@ public static class Program
             c.transform.localScale.x > 0 ? "right" : "left", c.isDead ? "dead" : "alive", Character.isBerzerk ? "berzerk" : "normal");
         text.AppendFormat("\n  wheel={0} {1} hero={2} {3} trail={4}", s.wheel.sprite.name, s.wheel.color, s.hero.sprite.name,
             s.hero.color, s.trail.sharedMaterial.GetColor("_TintColor"));
+        text.Append("\n  ahead:").Append(Ahead(s));
         if (s.shop.activeSelf)
         {
             GameObject list = new[] { "Wheels", "Trails", "Heroes" }.Select(n => SceneBuilder.Child(s.shop, n)).First(l => l.activeSelf);
@@ -95,6 +96,34 @@ public static class Program
             }
         }
         return text.ToString();
+    }
+
+    /// <summary>
+    /// The items within eight units ahead of the walker, nearest first, with their side.
+    /// </summary>
+    private static string Ahead(GameScene s)
+    {
+        Transform walker = s.walker.transform;
+        Vector2 heading = walker.rotation * new Vector3(0, 1, 0);
+        var items = new System.Collections.Generic.List<(float distance, string text)>();
+        PathMakerScript path = s.pathMaker;
+        for (int i = path.currentCurveIndex; i < Math.Min(path.path.Count, path.currentCurveIndex + 3); i++)
+        {
+            foreach (Transform item in path.path[i].transform)
+            {
+                string kind = item.GetComponent<SpikeScript>() ? "spike" : item.GetComponent<BerzerkCoinScript>() ? "berzerk"
+                    : item.GetComponent<SwitcherScript>() ? "switcher" : item.GetComponent<CoinScript>() || item.Cast<Transform>().Any() ? "coin" : null;
+                Vector2 at = item.GetComponent<CoinScript>() ? item.position : item.TransformPoint(new Vector3(0, GameScene.Side, 0));
+                Vector2 offset = at - (Vector2)walker.position;
+                float distance = offset.x * heading.x + offset.y * heading.y;
+                if (kind != null && distance > -0.3f && offset.magnitude < 8)
+                {
+                    string side = kind == "switcher" ? "" : heading.x * offset.y - heading.y * offset.x > 0 ? " left" : " right";
+                    items.Add((distance, string.Format(" {0}{1} {2:0.0}", kind, side, distance)));
+                }
+            }
+        }
+        return string.Join(",", items.OrderBy(i => i.distance).Take(8).Select(i => i.text));
     }
 
     public static string CardState(GameObject card)
