@@ -87,7 +87,9 @@ public class ComponentTests : Fixture
         Near(new Vector3(1, 0.2f, 1), s.target.localScale);
         Wait(2);
         Near(new Vector3(0, 0, 0), s.target.position);
-        Wait(7);
+        Wait(1);
+        Near(new Vector3(2, 2, 0), s.target.position);
+        Wait(6);
         Near(new Vector3(-2, 2, 0), s.cubeA.position);
         Near(new Vector3(0, 0, 0), s.target.position);
         Near(new Vector3(1, 1, 1), s.target.localScale);

@@ -14,12 +14,17 @@ using Xunit;
 public abstract class Fixture : IDisposable
 {
     protected const float Dt = 1 / 60f;
+    // The character's statics as a fresh program has them, given back to every test.
+    private static readonly bool freshBerzerk = Character.isBerzerk;
+    private static readonly bool freshBerzerkEnded = Character.berzerkEnded;
     private readonly string prefs = Path.Combine(Path.GetTempPath(), "runner-tests-" + Guid.NewGuid());
     protected GameScene scene;
 
     protected Fixture()
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", prefs);
+        Character.isBerzerk = freshBerzerk;
+        Character.berzerkEnded = freshBerzerkEnded;
     }
 
     public void Dispose()

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -72,6 +75,7 @@ public class JobTests : Fixture
         SplineWalker w = scene.walker;
         BezierCurve curve = PathMaker.GetCurrentCurve();
 
+        Assert.Equal(3, GameManager.timePlayed, 1);
         Assert.NotSame(start, curve);
         Assert.True(Vector2.Distance(w.transform.position, curve.GetPoint(w.progress)) < 1e-3f);
         Assert.True(Vector2.Distance(w.transform.rotation * new Vector3(0, 1, 0), curve.GetDirection(w.progress)) < 1e-3f);
@@ -164,6 +168,7 @@ public class JobTests : Fixture
         Assert.Equal(Field<Sprite>(scene.background, "BerzerkBg"), scene.background.GetComponent<UnityEngine.UI.Image>().sprite);
 
         var spike = PlaceAhead<SpikeScript>("spike", 0.2f, false);
+        var late = PlaceAhead<CoinParentScript>("coin", 1, true);
         Wait(1);
         Assert.False(Hero.isDead);
         Assert.Null(spike.GetComponent<SpriteRenderer>().sprite);
@@ -171,6 +176,7 @@ public class JobTests : Fixture
         Assert.True(WaitFor(() => !Character.isBerzerk, ConfigScript.BerzerkDuration));
         Assert.Equal(Field<Sprite>(scene.background, "NormalBg"), scene.background.GetComponent<UnityEngine.UI.Image>().sprite);
         Assert.Equal(Color.white, scene.wheel.color);
+        Assert.Equal(Field<Color>(late, "standardColor"), Field<CoinScript>(late, "coin").GetComponent<SpriteRenderer>().color);
         Assert.False(Character.berzerkEnded);
         Wait(0.5f);
         Assert.True(Character.berzerkEnded);
@@ -248,13 +254,22 @@ public class JobTests : Fixture
         Press("Canvas/Shop/Buy");
         int wheel = GameManager.datas.selectedWheelId;
 
-        StartGame();
+        var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+        };
+        using Process program = Process.Start(start);
+        program.StandardInput.WriteLine("press Canvas/ShopButton");
+        program.StandardInput.Close();
+        string screen = program.StandardOutput.ReadToEnd();
+        program.WaitForExit();
 
-        Assert.Equal(350, GameManager.datas.coins);
-        Assert.Equal(wheel, GameManager.datas.selectedWheelId);
-        Assert.True(GameManager.datas.IsWheelSkinUnlocked(wheel));
-        Assert.Equal(2, GameManager.datas.unlockedWheelSkinCount);
-        Assert.Equal("wheel" + wheel, scene.wheel.sprite.name);
+        Assert.Contains("coins=350", screen);
+        Assert.Contains("wheel=wheel" + wheel, screen);
+        Assert.Contains("cards: 0=unlocked", screen);
+        Assert.Contains(" " + wheel + "=selected", screen);
     }
 
     [Fact]
