@@ -185,10 +185,6 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
-            if (live && activeInHierarchy)
-            {
-                Engine.Wake(this);
-            }
             return c;
         }
 
