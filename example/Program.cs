@@ -7,7 +7,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The host: loads the game scene, or the component scene with the argument "components", runs
-/// frames of 1/60 s and reads commands from standard input, printing the screen after each.
+/// frames of 1/60 s and reads commands from standard input, printing the screen after each, until
+/// the input ends and the application quits.
 /// </summary>
 public static class Program
 {
@@ -71,6 +72,7 @@ public static class Program
             }
             Console.WriteLine(screen());
         }
+        Engine.Quit();
     }
 
     private static string Describe(GameScene s)

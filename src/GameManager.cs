@@ -106,6 +106,11 @@ public class GameManager : MonoBehaviour
         datas.SaveDatas();
     }
 
+    private void OnApplicationQuit()
+    {
+        datas.SaveDatas();
+    }
+
     private void OnBerzerkStart()
     {
         berzerkTimeLeft = ConfigScript.BerzerkDuration;

@@ -254,6 +254,22 @@ public class JobTests : Fixture
         Press("Canvas/Shop/Buy");
         int wheel = GameManager.datas.selectedWheelId;
 
+        string screen = Restart("press Canvas/ShopButton", "press Canvas/Shop/Wheels/Content/0");
+        Assert.Contains("coins=350", screen);
+        Assert.Contains("wheel=wheel" + wheel, screen);
+        Assert.Contains(" " + wheel + "=selected", screen);
+
+        screen = Restart("press Canvas/ShopButton");
+        Assert.Contains("wheel=wheel0", screen);
+        Assert.Contains("cards: 0=selected", screen);
+        Assert.Contains(" " + wheel + "=unlocked", screen);
+    }
+
+    /// <summary>
+    /// Runs the example program on the same saved data with the given commands, until its input ends.
+    /// </summary>
+    private static string Restart(params string[] commands)
+    {
         var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
         {
             RedirectStandardInput = true,
@@ -261,15 +277,14 @@ public class JobTests : Fixture
             RedirectStandardError = true,
         };
         using Process program = Process.Start(start);
-        program.StandardInput.WriteLine("press Canvas/ShopButton");
+        foreach (string command in commands)
+        {
+            program.StandardInput.WriteLine(command);
+        }
         program.StandardInput.Close();
         string screen = program.StandardOutput.ReadToEnd();
         program.WaitForExit();
-
-        Assert.Contains("coins=350", screen);
-        Assert.Contains("wheel=wheel" + wheel, screen);
-        Assert.Contains("cards: 0=unlocked", screen);
-        Assert.Contains(" " + wheel + "=selected", screen);
+        return screen;
     }
 
     [Fact]
