@@ -31,12 +31,11 @@ public class GameScene
         Material standardTrail = Asset<Material>("standard trail");
         var assets = new GameAssets
         {
-            WheelSkinSprites = Sprites("wheel"),
+            WheelSkinSprites = Assets<Sprite>("wheel"),
             WheelSkinSpritesColor = Palette,
-            // Every trail skin is a tint of the one trail material.
-            trailMaterial = new[] { standardTrail, standardTrail, standardTrail, standardTrail },
+            trailMaterial = Assets<Material>("trail"),
             trailMaterialColor = Palette,
-            HeroSkinSprite = Sprites("hero"),
+            HeroSkinSprite = Assets<Sprite>("hero"),
             HeroSkinSpritesColor = Palette,
         };
 
@@ -88,14 +87,14 @@ public class GameScene
         return scene;
     }
 
-    private static Sprite[] Sprites(string kind)
+    private static T[] Assets<T>(string kind) where T : UnityEngine.Object, new()
     {
-        var sprites = new Sprite[Palette.Length];
-        for (int i = 0; i < sprites.Length; i++)
+        var assets = new T[Palette.Length];
+        for (int i = 0; i < assets.Length; i++)
         {
-            sprites[i] = Asset<Sprite>(kind + i);
+            assets[i] = Asset<T>(kind + i);
         }
-        return sprites;
+        return assets;
     }
 
     /// <summary>

@@ -114,11 +114,12 @@ public class Character : MonoBehaviour
 
     public void ChangeTrail()
     {
-        // This changes the tint on the shared material asset itself; the trail's material is not
-        // reassigned.
+        // This changes the tint on the shared material asset itself, which the trail then wears and
+        // returns to after berzerk.
         Material mat = trail.sharedMaterial; 
         mat = GameManager.assets.trailMaterial[GameManager.datas.selectedTrailId];
         mat.SetColor("_TintColor", GameManager.assets.trailMaterialColor[GameManager.datas.selectedTrailId]);
+        trail.sharedMaterial = standardTrail = mat;
     }
 
     IEnumerator Dead(float waitTime){

@@ -57,10 +57,11 @@ public class SplineWalker : MonoBehaviour
                 percent = (1 - progress) / velc;
                 PathMaker.Next();
                 velc = currentSpeed / PathMaker.GetCurrentCurve().GetVelocity(0f).magnitude;
-                progress = (dt - percent) * velc;
+                progress = 0;
 
                 dt -= percent;
             }
+            progress = dt * velc;
         }
         else
         {

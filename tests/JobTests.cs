@@ -82,6 +82,15 @@ public class JobTests : Fixture
         GameManager.timePlayed = 250;
         Engine.Frame(Dt);
         Assert.Equal((ConfigScript.BaseSpeed + 100 * ConfigScript.SpeedAcceleration) * PathMaker.GetCurrentCurve().speed, w.targetSpeed, 3);
+
+        // A long frame that ends three quarters along the next curve.
+        curve = PathMaker.GetCurrentCurve();
+        BezierCurve next = PathMaker.GetCurve(PathMaker.currentCurveIndex + 1);
+        w.currentSpeed = (w.baseSpeed + 100 * ConfigScript.SpeedAcceleration) * curve.speed;
+        float toEnd = (1 - w.progress) * curve.GetVelocity(w.progress).magnitude / w.currentSpeed;
+        Engine.Frame(toEnd + 0.75f * next.GetVelocity(0).magnitude / w.currentSpeed);
+        Assert.Same(next, PathMaker.GetCurrentCurve());
+        Assert.Equal(0.75f, w.progress, 3);
     }
 
     [Fact]
@@ -176,6 +185,7 @@ public class JobTests : Fixture
         Assert.True(WaitFor(() => !Character.isBerzerk, ConfigScript.BerzerkDuration));
         Assert.Equal(Field<Sprite>(scene.background, "NormalBg"), scene.background.GetComponent<UnityEngine.UI.Image>().sprite);
         Assert.Equal(Color.white, scene.wheel.color);
+        Assert.Same(GameManager.assets.trailMaterial[0], scene.trail.material);
         Assert.Equal(Field<Color>(late, "standardColor"), Field<CoinScript>(late, "coin").GetComponent<SpriteRenderer>().color);
         Assert.False(Character.berzerkEnded);
         Wait(0.5f);
@@ -231,6 +241,7 @@ public class JobTests : Fixture
 
         Assert.Equal("wheel2", scene.wheel.sprite.name);
         Assert.Equal(GameScene.Palette[2], scene.wheel.color);
+        Assert.Same(GameManager.assets.trailMaterial[3], scene.trail.sharedMaterial);
         Assert.Equal(GameScene.Palette[3], scene.trail.sharedMaterial.GetColor("_TintColor"));
         Assert.Equal("hero0", scene.hero.sprite.name);
 
