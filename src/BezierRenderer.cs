@@ -25,7 +25,7 @@ public class BezierRenderer : MonoBehaviour
         lineRenderer.sortingLayerID = layerOrder;
 
         // Integer division drops leftover points; 7 points give 2 curves.
-        curveCount = (int)controlPoints.Length / 3;
+        curveCount = controlPoints.Length / 3;
     }
 
     void Update()

@@ -36,7 +36,7 @@ public class Camera2DResizer : MonoBehaviour
     /// </summary>
     private void OnScreenSizeChanged()
     {
-        float currentAspectRatio = (float)Screen.width / (float)Screen.height;
+        float currentAspectRatio = (float)Screen.width / Screen.height;
         float targetRatio = targetAspectRatio.x / targetAspectRatio.y;
 
         // Resetting first means a return to the target ratio or a ResizeMode of None leaves a full

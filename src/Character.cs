@@ -116,8 +116,7 @@ public class Character : MonoBehaviour
     {
         // This changes the tint on the shared material asset itself, which the trail then wears and
         // returns to after berzerk.
-        Material mat = trail.sharedMaterial; 
-        mat = GameManager.assets.trailMaterial[GameManager.datas.selectedTrailId];
+        Material mat = GameManager.assets.trailMaterial[GameManager.datas.selectedTrailId];
         mat.SetColor("_TintColor", GameManager.assets.trailMaterialColor[GameManager.datas.selectedTrailId]);
         trail.sharedMaterial = standardTrail = mat;
     }

@@ -18,7 +18,7 @@ public class ShopPanel : MonoBehaviour
     /// The starting value is overwritten by UpdateSkinPrice in Awake, which prices the wheel tab
     /// because m_panelSelected starts at 0.
     /// </summary>
-    private int m_skinPrice = 100;
+    private int m_skinPrice = ConfigScript.SkinBasePrice;
 
     #region Unity's methods
     //Variable

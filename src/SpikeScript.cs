@@ -38,7 +38,7 @@ public class SpikeScript : MonoBehaviour
                     // three-second delay.
                     transform.SetParent(null);
                     Destroy(this.gameObject, 3f);
-                    collision.GetComponent<Character>().Die();
+                    playerChara.Die();
                 }
             }
         }

@@ -10,7 +10,7 @@ namespace Game.Helpers
         /// </summary>
         public static Vector2 Rotate(Vector2 v, float angle)
         {
-            float rad = angle * MathF.PI / 180f;
+            float rad = angle * Mathf.Deg2Rad;
             float cos = MathF.Cos(rad);
             float sin = MathF.Sin(rad);
             return new Vector2(v.x * cos - v.y * sin, v.x * sin + v.y * cos);
