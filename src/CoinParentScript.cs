@@ -52,9 +52,9 @@ public class CoinParentScript : MonoBehaviour
         }
     }
 
-    public void SetBerzerk(bool v)
+    public void SetBerzerk(bool isBerzerk)
     {
-        if (v)
+        if (isBerzerk)
         {
             spriteRenderer.color = berzerkColor;
         }

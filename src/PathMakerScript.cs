@@ -94,12 +94,12 @@ public class PathMakerScript : MonoBehaviour
 
         changingPathDistance = ConfigScript.BaseChangingPathDistance;
 
-		BezierCurve startLineLine = UnityEngine.Object.Instantiate(line, Vector3.zero, Quaternion.identity, transform);
+		BezierCurve startLine = UnityEngine.Object.Instantiate(line, Vector3.zero, Quaternion.identity, transform);
 		// The start line rises straight up from the origin, and the first turn continues its (0,5)
 		// end tangent.
-		startLineLine.points = new [] {new Vector2(0, 0), new Vector2(0, 5), new Vector2(0, 10)};
+		startLine.points = new [] {new Vector2(0, 0), new Vector2(0, 5), new Vector2(0, 10)};
 
-		path.Add(startLineLine);
+		path.Add(startLine);
 
 		// The current curve is the fifth of the eight built here (the start line plus seven
 		// turns), which leaves three curves ahead of it.
@@ -461,7 +461,7 @@ public class PathMakerScript : MonoBehaviour
 		StraightLine();
 		StraightLine();
 
-		var firstCoinBerserk = PlaceItem(berzerkCoin, path.Count - 1, 0, UnityEngine.Random.Range(0, 2) > 0);
+		var previousBerzerkCoin = PlaceItem(berzerkCoin, path.Count - 1, 0, UnityEngine.Random.Range(0, 2) > 0);
 
 		if (spaceBetweenCoins == 0) {
 			spaceBetweenCoins = 0.25f;
@@ -478,11 +478,11 @@ public class PathMakerScript : MonoBehaviour
 				curvePos--;
 			}
 
-			var secondBerserkCoin = PlaceItem(berzerkCoin, path.Count - 1, curvePos, UnityEngine.Random.Range(0, 2) > 0);
+			var nextBerzerkCoin = PlaceItem(berzerkCoin, path.Count - 1, curvePos, UnityEngine.Random.Range(0, 2) > 0);
 
-			firstCoinBerserk.NextBerzerkCoinParent = secondBerserkCoin;
+			previousBerzerkCoin.NextBerzerkCoinParent = nextBerzerkCoin;
 
-			firstCoinBerserk = secondBerserkCoin;
+			previousBerzerkCoin = nextBerzerkCoin;
 		}
 	}
 

@@ -218,17 +218,17 @@ public class ShopPanel : MonoBehaviour
 
     /// <summary>
     /// Re-enable the button before the per-tab check so a fully bought tab does not leave it
-    /// disabled for the others. Clearing listeners keeps only the handler of tab j bound.
+    /// disabled for the others. Clearing listeners keeps only the handler of the chosen tab bound.
     /// </summary>
-    private void OnClickTabButton(int j)
+    private void OnClickTabButton(int tabId)
     {
-        m_panelSelected = j;
+        m_panelSelected = tabId;
 
         UpdateSkinPrice();
         m_buyButton.interactable = true;
         m_buyButton.onClick.RemoveAllListeners();
 
-        switch (j)
+        switch (tabId)
         {
             case 0:
                 if (GameManager.assets.WheelSkinSprites.Length <= GameManager.datas.unlockedWheelSkinCount)
@@ -259,7 +259,7 @@ public class ShopPanel : MonoBehaviour
         // Only the list of the chosen tab stays active.
         for (int i = 0; i < m_shopScrollRects.Length; i++)
         {
-            m_shopScrollRects[i].gameObject.SetActive(i == j);
+            m_shopScrollRects[i].gameObject.SetActive(i == tabId);
         }
     }
 

@@ -44,7 +44,7 @@ public class SpikeScript : MonoBehaviour
         }
     }
 
-    public void SetBerzerk(bool v)
+    public void SetBerzerk(bool isBerzerk)
     {
     }
 

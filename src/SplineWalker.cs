@@ -26,8 +26,8 @@ public class SplineWalker : MonoBehaviour
     {
         // Speed grows with time played and stops growing at 100. For example, base 5 and
         // acceleration 0.05 at 40 s give 7, then scaled by the curve's speed.
-        float t1 = Mathf.Min(GameManager.timePlayed, 100) * speedAcceleration;
-        targetSpeed = (baseSpeed + t1) * PathMaker.GetCurrentCurve().speed;
+        float speedGain = Mathf.Min(GameManager.timePlayed, 100) * speedAcceleration;
+        targetSpeed = (baseSpeed + speedGain) * PathMaker.GetCurrentCurve().speed;
 
         if (currentSpeed < targetSpeed)
         {
@@ -39,33 +39,32 @@ public class SplineWalker : MonoBehaviour
             currentSpeed = Mathf.Lerp(currentSpeed, targetSpeed, 8 * Time.deltaTime);
         }
 
-        float magnitude = PathMaker.GetCurrentCurve().GetVelocity(progress).magnitude;
         // Dividing by the curve's derivative length turns world speed into curve parameter per
         // second, so speed stays even along uneven curves.
-        float velc = currentSpeed / magnitude;
+        float progressSpeed = currentSpeed / PathMaker.GetCurrentCurve().GetVelocity(progress).magnitude;
 
         float dt = Time.deltaTime;
 
-        float percent = 0;
-        if (progress + velc * dt > 1f)
+        float timeToCurveEnd = 0;
+        if (progress + progressSpeed * dt > 1f)
         {
             // Leftover frame time carries into the next curve. A short curve may be passed in a
             // single frame.
-            while (progress + velc *dt >1f)
+            while (progress + progressSpeed * dt >1f)
             {
                 // Time needed to reach the end of the current curve.
-                percent = (1 - progress) / velc;
+                timeToCurveEnd = (1 - progress) / progressSpeed;
                 PathMaker.Next();
-                velc = currentSpeed / PathMaker.GetCurrentCurve().GetVelocity(0f).magnitude;
+                progressSpeed = currentSpeed / PathMaker.GetCurrentCurve().GetVelocity(0f).magnitude;
                 progress = 0;
 
-                dt -= percent;
+                dt -= timeToCurveEnd;
             }
-            progress = dt * velc;
+            progress = dt * progressSpeed;
         }
         else
         {
-            progress += velc * dt;
+            progress += progressSpeed * dt;
         }
 
         transform.localPosition = PathMaker.GetCurrentCurve().GetPoint(progress);
